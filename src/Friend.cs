@@ -1,0 +1,48 @@
+using UnityEngine;
+using Facebook;
+using System.Collections.Generic;
+
+/// <summary>
+/// A friend's name, id, picture and high score, used to group friends by score.
+/// </summary>
+public class Friend : MonoBehaviour
+{
+    public string name;
+    public string id;
+    public Texture2D profileTexture;
+    public int highScore;
+
+    void Start()
+    {
+    }
+
+    void Update()
+    {
+    }
+    public void getTexture()
+    {
+
+    }
+    /// <summary>
+    /// Requests this friend's scores; on error it asks again straight away.
+    /// </summary>
+    public void getScore()
+    {
+
+        Debug.Log("id:" + id);
+        FB.API("/" + id + "/scores", HttpMethod.GET, APICallback2);
+    }
+    private void APICallback2(FBResult result)
+    {
+        if (result.Error != null)
+        {
+            Debug.LogError(result.Error);
+            FB.API("/" + id + "/scores", HttpMethod.GET, APICallback2);
+            return;
+        }
+        Dictionary<string, object> data = Facebook.MiniJSON.Json.Deserialize(result.Text) as Dictionary<string, object>;
+
+    }
+
+
+}
