@@ -41,6 +41,12 @@ public class Friend : MonoBehaviour
             return;
         }
         Dictionary<string, object> data = Facebook.MiniJSON.Json.Deserialize(result.Text) as Dictionary<string, object>;
+        highScore = (int)(long)((Dictionary<string, object>)((List<object>)data["data"])[0])["score"];
+        if (!Globals.friendScores.ContainsKey(highScore))
+        {
+            Globals.friendScores[highScore] = new List<Friend>();
+        }
+        Globals.friendScores[highScore].Add(this);
 
     }
 

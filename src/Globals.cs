@@ -103,8 +103,7 @@ public class Globals : MonoBehaviour {
 		friendScores = new Dictionary<int, List<Friend>> ();
 		friends = new List<Friend> ();
 
-		// This reads "adsDisabled", while line 93 reads "ads"; both keys can set the flag to true.
-		if (PlayerPrefs.GetInt ("adsDisabled") == 0) {
+		if (PlayerPrefs.GetInt ("ads") == 0) {
 			Globals.adsDisabled = false;
 		}
 		else {

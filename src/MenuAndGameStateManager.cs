@@ -118,8 +118,8 @@ public class MenuAndGameStateManager : MonoBehaviour
 		hand = handObj;
 		weapon = wep;
 		weaponText = wt;
-		ht = hatText;
-		ot = outfitText;
+		hatText = ht;
+		outfitText = ot;
 		popup = popupObj;
 		sfb = fb;
 		gb = googleButton;
@@ -153,6 +153,7 @@ public class MenuAndGameStateManager : MonoBehaviour
 		// screen, scaled to the real width. At 1504 wide the inset becomes 80 pixels.
 		Vector2 temp = GameObject.Find ("UI Camera").GetComponent<Camera> ().ScreenToWorldPoint (new Vector2 (Screen.width - 40 * (Screen.width / 752f), 40 * (Screen.width / 752f)));
 		leftBottomCoin.transform.position = new Vector3 (temp.x, temp.y, leftBottomCoin.transform.position.z);
+		fbInit ();
 	}
 
 	/// <summary>
@@ -496,6 +497,7 @@ public class MenuAndGameStateManager : MonoBehaviour
 		// purchaseInfo[0] holds the indices of owned weapons.
 		if (Globals.purchaseInfo [0].Contains (weaponSelectionIndex)) {
 			Globals.currentWeapon = weaponSelectionIndex;
+			PlayerPrefs.SetInt ("weaponIndex", Globals.currentWeapon);
 			buyButton.SetActive (false);
 		} else {
 			buyButton.SetActive (true);
@@ -511,6 +513,7 @@ public class MenuAndGameStateManager : MonoBehaviour
 			PlayerPrefs.SetInt ("weapon" + buyIndex, 1);
 			editWeapon (buyIndex);
 			Globals.currentWeapon = buyIndex;
+			PlayerPrefs.SetInt ("weaponIndex", Globals.currentWeapon);
 			buyButton.SetActive (false);
 			buyPopup.SetActive (false);
 		}
@@ -539,10 +542,22 @@ public class MenuAndGameStateManager : MonoBehaviour
 
 	public static void changeHat(bool isRight)
 	{
+		hatSelectionIndex = cycle (hatSelectionIndex, isRight, Globals.hats.Count);
+		hatText.text = Globals.hats [hatSelectionIndex].name;
 	}
 
 	public static void changeOutfit(bool isRight)
 	{
+		outfitSelectionIndex = cycle (outfitSelectionIndex, isRight, Globals.outfits.Count);
+		outfitText.text = Globals.outfits [outfitSelectionIndex].name;
+	}
+
+	/// <summary>
+	/// Steps a catalogue index with wraparound, as changeWeapon does.
+	/// </summary>
+	static int cycle(int index, bool isRight, int count)
+	{
+		return (index + (isRight ? 1 : -1) + count) % count;
 	}
 
 	public void updateCosmetics()
