@@ -77,7 +77,7 @@ public static class Scene
 		m.ot = Text ("OutfitName", menu);
 		m.buyAmountTextObj = Text ("Price", menu);
 		m.scoreEffectObj = Make ("ScoreEffect", menu.transform).AddComponent<ParticleSystem> ();
-		m.soundSourceO = Make ("Music", menu.transform);
+		m.soundSourceO = Make ("MusicSource", menu.transform);
 		m.soundSourceO.AddComponent<AudioSource> ();
 		m.musicO = Make ("MusicMuted", menu.transform);
 		m.soundO = Make ("SoundMuted", menu.transform);

@@ -92,7 +92,7 @@ namespace Facebook.MiniJSON
 				return e.GetString ();
 			case JsonValueKind.Number:
 				long whole;
-				return e.TryGetInt64 (out whole) ? whole : e.GetDouble ();
+				return e.TryGetInt64 (out whole) ? (object)whole : e.GetDouble ();
 			case JsonValueKind.True:
 				return true;
 			case JsonValueKind.False:

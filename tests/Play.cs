@@ -36,25 +36,57 @@ public abstract class Play
 		return UnityEngine.Object.FindObjectsOfType<CharacterController> ().Where (c => !c.isPlayer && c.tag != "Dead").ToArray ();
 	}
 
-	// Signed distance from the player to the nearest live enemy, or 0 with none.
-	protected static float Nearest ()
+	protected static float Offset (CharacterController enemy)
 	{
-		float x = Globals.player.transform.position.x;
-		return Enemies ().Select (c => c.transform.position.x - x).OrderBy (Math.Abs).FirstOrDefault ();
+		return enemy.transform.position.x - Globals.player.transform.position.x;
 	}
 
-	// Waits for an enemy in reach and taps toward it; returns once the strike has ended.
-	protected static void Kill ()
+	protected static CharacterController Closest ()
 	{
-		int score = Globals.currentScore;
-		WaitUntil (() => Nearest () != 0 && Math.Abs (Nearest ()) < 16 && Globals.player.playerState == "standing");
-		Host.Run (Nearest () < 0 ? "tap Left" : "tap Right");
-		WaitUntil (() => Globals.player.playerState == "standing" || Globals.player.playerState == "dying");
-		Assert.Equal (score + 1, Globals.currentScore);
+		return Enemies ().OrderBy (e => Math.Abs (Offset (e))).FirstOrDefault ();
 	}
 
+	protected static void WaitForReach ()
+	{
+		WaitUntil (() => Closest () != null && Math.Abs (Offset (Closest ())) < 16 && Globals.player.playerState == "standing");
+	}
+
+	// Taps toward the closest enemy when it is in reach and the player free; returns it, or null.
+	static CharacterController TryStrike ()
+	{
+		CharacterController enemy = Closest ();
+		if (enemy == null || Math.Abs (Offset (enemy)) >= 16 || !(Globals.player.playerState == "standing" || Globals.player.playerState == "recoveringAfterHit")) {
+			return null;
+		}
+		Host.Run (Offset (enemy) < 0 ? "tap Left" : "tap Right");
+		return enemy;
+	}
+
+	protected static CharacterController Strike ()
+	{
+		CharacterController enemy = null;
+		WaitUntil (() => (enemy = TryStrike ()) != null);
+		return enemy;
+	}
+
+	// Runs the frames for a while, striking each enemy that comes in reach.
+	protected static void Fight (float seconds)
+	{
+		float end = Time.time + seconds;
+		WaitUntil (() => TryStrike () == null && Time.time >= end);
+	}
+
+	protected static CharacterController Kill ()
+	{
+		CharacterController enemy = Strike ();
+		WaitUntil (() => enemy.tag == "Dead");
+		return enemy;
+	}
+
+	// Waits for the run to start, then for its game over.
 	protected static void Die ()
 	{
+		WaitUntil (() => MenuAndGameStateManager.state == -1);
 		WaitUntil (() => MenuAndGameStateManager.state == 1);
 	}
 }
