@@ -74,10 +74,12 @@ public static class Host
 	public static string Report ()
 	{
 		string[] popups = { "RatePopup", "BuyPopup", "DailyRewardPopup", "MusicMuted", "SoundMuted" };
-		IEnumerable<string> shown = UnityEngine.Object.FindObjectsOfType<Button> ().Select (b => b.name).Concat (popups.Where (p => GameObject.Find (p) != null));
+		IEnumerable<string> shown = UnityEngine.Object.FindObjectsOfType<Button> ().Select (b => b.name).Concat (popups.Where (p => GameObject.Find (p) != null))
+			.Concat (UnityEngine.Object.FindObjectsOfType<CharacterController> ().Where (c => !c.isPlayer && c.profileBorder.color.a > 0).Select (c => "FriendPicture"));
 		return "menu " + MenuAndGameStateManager.state + " | score " + MenuAndGameStateManager.score.text + " | best " + MenuAndGameStateManager.best.text
 			+ " | coin " + MenuAndGameStateManager.coinText.text + " | weapon " + MenuAndGameStateManager.weaponText.text
 			+ " | price " + MenuAndGameStateManager.buyAmountText.text + " | buy price " + MenuAndGameStateManager.coinBuyText.text
+			+ " | hat " + MenuAndGameStateManager.hatText.text + " | outfit " + MenuAndGameStateManager.outfitText.text
 			+ "\nwords: " + string.Join (" ", words) + "\nshown: " + string.Join (" ", shown)
 			+ "\nplayer " + Globals.player.playerState + " | enemies left: " + Enemies (-1) + " | right: " + Enemies (1);
 	}
