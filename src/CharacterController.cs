@@ -160,7 +160,7 @@ public class CharacterController : MonoBehaviour {
         if (Globals.ending == true && !endingNpc)
         {
             endingNpc = true;
-            if (!isPlayer && tag != "dead")
+            if (!isPlayer && tag != "Dead")
             {
                 Destroy(gameObject);
             }

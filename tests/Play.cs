@@ -13,8 +13,8 @@ public abstract class Play
 	protected Play ()
 	{
 		PlayerPrefs.DeleteAll ();
-		UnityEngine.Random.InitState (7);
 		Host.Launch (false);
+		UnityEngine.Random.InitState (7);
 	}
 
 	protected static void Wait (float seconds)
