@@ -211,11 +211,8 @@ namespace UnityEngine
 	/// </summary>
 	public class WWW
 	{
-		public string url;
-
 		public WWW (string url)
 		{
-			this.url = url;
 		}
 
 		// No bytes came, so the texture stays blank.
