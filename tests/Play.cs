@@ -46,18 +46,25 @@ public abstract class Play
 		return Enemies ().OrderBy (e => Math.Abs (Offset (e))).FirstOrDefault ();
 	}
 
-	protected static void WaitForReach ()
-	{
-		WaitUntil (() => Closest () != null && Math.Abs (Offset (Closest ())) < 16 && Globals.player.playerState == "standing");
-	}
-
-	// Taps toward the closest enemy when it is in reach and the player free; returns it, or null.
-	static CharacterController TryStrike ()
+	// The closest enemy is in reach and the player free to strike.
+	static bool InReach ()
 	{
 		CharacterController enemy = Closest ();
-		if (enemy == null || Math.Abs (Offset (enemy)) >= 16 || !(Globals.player.playerState == "standing" || Globals.player.playerState == "recoveringAfterHit")) {
+		return enemy != null && Math.Abs (Offset (enemy)) < 16 && (Globals.player.playerState == "standing" || Globals.player.playerState == "recoveringAfterHit");
+	}
+
+	protected static void WaitForReach ()
+	{
+		WaitUntil (InReach);
+	}
+
+	// Taps toward the closest enemy when it is in reach; returns it, or null.
+	static CharacterController TryStrike ()
+	{
+		if (!InReach ()) {
 			return null;
 		}
+		CharacterController enemy = Closest ();
 		Host.Run (Offset (enemy) < 0 ? "tap Left" : "tap Right");
 		return enemy;
 	}
