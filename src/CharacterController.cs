@@ -368,7 +368,7 @@ public class CharacterController : MonoBehaviour {
                             swings = Globals.swings[1];
                             impacts = Globals.impacts[1];
                         }
-                        audio.clip = Globals.hitSounds[Random.Range(0, 4)];
+                        audio.clip = swings[Random.Range(0, swings.Count)];
                         audio.Play();
                         audio2.clip = impacts[Random.Range(0, impacts.Count)];
                         audio2.Play();

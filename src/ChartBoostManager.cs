@@ -67,6 +67,7 @@ public class ChartBoostManager
         if (inter && !Globals.adsDisabled)
         {
             count = 0;
+            PlayerPrefs.SetInt("adCount", count);
             ChartBoostManager.showInter();
             // Requests a new interstitial right after showing, since each one is shown once.
             ChartBoostManager.cacheNewInter();

@@ -9,6 +9,7 @@ public class FacebookController : MonoBehaviour
     public GameObject profilePicture;
     public string friendId;
     public static int scoreInFacebook;
+    int retries;
 
 
     void Start()
@@ -48,6 +49,7 @@ public class FacebookController : MonoBehaviour
     public void OnLoggedIn()
     {
         Debug.Log("Logged in. ID: " + FB.UserId);
+        retries = 0;
         // Asks for the user's name, score and friends' first names in one request.
         FB.API("/me?fields=id,first_name,score,friends.fields(first_name)", HttpMethod.GET, APICallback);
     }
@@ -56,7 +58,10 @@ public class FacebookController : MonoBehaviour
         if (result.Error != null)
         {
             Debug.LogError(result.Error);
-            FB.API("/000000000000000/scores", HttpMethod.GET, APICallback2);
+            if (retries++ < 3)
+            {
+                FB.API("/000000000000000/scores", HttpMethod.GET, APICallback2);
+            }
             return;
         }
 
@@ -68,8 +73,11 @@ public class FacebookController : MonoBehaviour
         if (result.Error != null)
         {
             Debug.LogError(result.Error);
-            // Retries on error without the score field and with no delay.
-            FB.API("/me?fields=id,first_name,friends.fields(first_name)", HttpMethod.GET, APICallback);
+            // Retries on error without the score field, at most three times a login.
+            if (retries++ < 3)
+            {
+                FB.API("/me?fields=id,first_name,friends.fields(first_name)", HttpMethod.GET, APICallback);
+            }
             return;
         }
 

@@ -11,6 +11,7 @@ public class Friend : MonoBehaviour
     public string id;
     public Texture2D profileTexture;
     public int highScore;
+    int retries;
 
     void Start()
     {
@@ -24,7 +25,7 @@ public class Friend : MonoBehaviour
 
     }
     /// <summary>
-    /// Requests this friend's scores; on error it asks again straight away.
+    /// Requests this friend's scores; on error it asks again, at most three times.
     /// </summary>
     public void getScore()
     {
@@ -37,7 +38,10 @@ public class Friend : MonoBehaviour
         if (result.Error != null)
         {
             Debug.LogError(result.Error);
-            FB.API("/" + id + "/scores", HttpMethod.GET, APICallback2);
+            if (retries++ < 3)
+            {
+                FB.API("/" + id + "/scores", HttpMethod.GET, APICallback2);
+            }
             return;
         }
         Dictionary<string, object> data = Facebook.MiniJSON.Json.Deserialize(result.Text) as Dictionary<string, object>;

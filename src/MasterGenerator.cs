@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class MasterGenerator : MonoBehaviour {
 	
@@ -125,13 +126,13 @@ public class MasterGenerator : MonoBehaviour {
 				leftGenerator.frontNpc = npc;
 				npcSc.facingPlayer = true;
 				npc.transform.position = Globals.player.transform.position +
-						new Vector3(-100f-(float.Parse(leftWave[i])*12.5f), 0, 5f);
+						new Vector3(-100f-(float.Parse(leftWave[i], CultureInfo.InvariantCulture)*12.5f), 0, 5f);
 			}
 			else {
 				npcSc.facingPlayer = false;
 				npcSc.npcInFront = leftGenerator.lastNpc;
 				npc.transform.position = leftGenerator.lastNpc.transform.position -
-					new Vector3(float.Parse(leftWave[i])*12.5f, 0, 0.01f)*1f;
+					new Vector3(float.Parse(leftWave[i], CultureInfo.InvariantCulture)*12.5f, 0, 0.01f)*1f;
 			}
 			leftGenerator.count++;
 			leftGenerator.lastNpc = npc;
@@ -152,13 +153,13 @@ public class MasterGenerator : MonoBehaviour {
 				rightGenerator.frontNpc = npc;
 				npcSc.facingPlayer = true;
 				npc.transform.position = Globals.player.transform.position +
-						new Vector3(100f+(float.Parse(rightWave[i])*12.5f), 0, 5f);
+						new Vector3(100f+(float.Parse(rightWave[i], CultureInfo.InvariantCulture)*12.5f), 0, 5f);
 			}
 			else {
 				npcSc.facingPlayer = false;
 				npcSc.npcInFront = rightGenerator.lastNpc;
 				npc.transform.position = rightGenerator.lastNpc.transform.position -
-					new Vector3(float.Parse(rightWave[i])*12.5f, 0, 0.01f)*-1f;
+					new Vector3(float.Parse(rightWave[i], CultureInfo.InvariantCulture)*12.5f, 0, 0.01f)*-1f;
 			}
 			rightGenerator.count++;
 			rightGenerator.lastNpc = npc;
@@ -168,13 +169,12 @@ public class MasterGenerator : MonoBehaviour {
 
 	public void newString() {
 		int difficultyIndex = 0;
-		// The bands are 0.7 wide. At 6.5 or above nothing matches and the index stays 0, so the
-		// hardest settings reuse the easiest list.
+		// The bands are 0.7 wide; from 5.8 up the hardest list is used.
 		if (Globals.difficulty < 3.7f) difficultyIndex = 0;
 		else if (Globals.difficulty < 4.4f) difficultyIndex = 1;
 		else if (Globals.difficulty < 5.1) difficultyIndex = 2;
 		else if (Globals.difficulty < 5.8f) difficultyIndex = 3;
-		else if (Globals.difficulty < 6.5f) difficultyIndex = 4;
+		else difficultyIndex = 4;
 		int randomIndex = 0;
 		if (waveStrings [difficultyIndex].Count > 1) {
 			// Slot 0 holds the last wave used, so picking from 1 up and swapping it to the front

@@ -25,7 +25,7 @@ public class RangeChecker : MonoBehaviour
 		}
 		// x scale is range / 0.11, so maxRange 2.2 gives 20. Left-side bars use the negative value
 		// to extend leftward.
-		transform.localScale = new Vector3 (maxRange / 0.11f, transform.localScale.y, 1);
+		transform.localScale = new Vector3 ((isLeft ? -maxRange : maxRange) / 0.11f, transform.localScale.y, 1);
 	}
 
 	// Update is called once per frame
@@ -57,11 +57,11 @@ public class RangeChecker : MonoBehaviour
 					}
 				} else {
 					renderer.color = new Color (0.14901961f, 0.14901961f, 0.14901961f);
-					transform.localScale = new Vector3 (maxRange / 0.11f, transform.localScale.y, 1);
+					transform.localScale = new Vector3 ((isLeft ? -maxRange : maxRange) / 0.11f, transform.localScale.y, 1);
 				}
 			} else {
 				renderer.color = new Color (0.14901961f, 0.14901961f, 0.14901961f);
-				transform.localScale = new Vector3 (maxRange / 0.11f, transform.localScale.y, 1);
+				transform.localScale = new Vector3 ((isLeft ? -maxRange : maxRange) / 0.11f, transform.localScale.y, 1);
 			}
 		}
 	}

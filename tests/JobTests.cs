@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using Facebook;
 using GooglePlayGames;
@@ -46,6 +47,24 @@ public class JobTests : Play
 		CharacterController[] enemies = Enemies ();
 		Assert.Contains (enemies, e => e.transform.position.x < -40 && e.rigidbody2D.velocity.x == 30);
 		Assert.Contains (enemies, e => e.transform.position.x > 40 && e.rigidbody2D.velocity.x == -30);
+	}
+
+	[Fact]
+	public void WaveGapsReadTheSameUnderACommaCulture ()
+	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo ("de-DE");
+		try {
+			Globals.difficulty = 4.8f;
+			Host.Run ("tap Play");
+			Wait (0.5f);
+		} finally {
+			CultureInfo.CurrentCulture = culture;
+		}
+		string wave = GameObject.Find ("MasterGenerator").GetComponent<MasterGenerator> ().waveString;
+		float farthest = 100 + wave.Split ('-', ',').Sum (gap => float.Parse (gap, CultureInfo.InvariantCulture)) * 12.5f;
+		Assert.Contains (".", wave);
+		Assert.All (Enemies (), e => Assert.True (Math.Abs (Offset (e)) < farthest));
 	}
 
 	[Fact]
@@ -294,6 +313,7 @@ public class JobTests : Play
 	public void Effects ()
 	{
 		Transform mist = GameObject.Find ("Mist").transform, moon = GameObject.Find ("Moon").transform;
+		Assert.True (GameObject.Find ("LeftRangeBar").transform.localScale.x < 0);
 		Host.Run ("tap Play");
 		float mistX = mist.position.x, moonZ = moon.rotation.eulerAngles.z;
 		Wait (1);
@@ -303,8 +323,9 @@ public class JobTests : Play
 		float offset = Offset (Closest ());
 		SpriteRenderer bar = GameObject.Find (offset < 0 ? "LeftRangeBar" : "RightRangeBar").GetComponent<SpriteRenderer> ();
 		Assert.Equal (new Color (0.69019607f, 0.69019607f, 0.69019607f), bar.color);
-		Assert.Equal (Math.Abs (offset) / 0.11f, Math.Abs (bar.transform.localScale.x), 0);
+		Assert.Equal (offset / 0.11f, bar.transform.localScale.x, 0);
 		CharacterController enemy = Kill ();
+		Assert.Equal (Math.Sign (offset) * 20 / 0.11f, bar.transform.localScale.x, 0);
 		HitText word = UnityEngine.Object.FindObjectsOfType<HitText> ().Single ();
 		float rise = word.transform.position.y - Globals.player.transform.position.y;
 		Wait (0.5f);

@@ -132,19 +132,25 @@ public class RuleTests : Play
 	}
 
 	[Fact]
-	public void FacebookAsksAgainForAMissingAnswerAndPostsOnlyAHigherBest ()
+	public void FacebookAsksAgainAtMostThreeTimesAndPostsOnlyAHigherBest ()
 	{
+		Host.Run ("tap Social");
+		Assert.Equal (5, Output (() => { Host.Run ("tap Facebook"); Wait (1); }).Split ("no answer for /me").Length);
 		FB.LoadGraph ("{\"/me?fields=id,first_name,score,friends.fields(first_name)\": {\"first_name\": \"Sam\", \"friends\": {\"data\": [{\"id\": \"2\", \"first_name\": \"Alex\"}]}}}");
 		Host.Run ("tap Social");
 		Host.Run ("tap Facebook");
-		Wait (0.2f);
-		Friend friend = Globals.friends.Single ();
-		Assert.Equal (0, friend.highScore);
+		WaitUntil (() => Globals.friends.Count == 1);
+		Assert.Equal (5, Output (() => Wait (1)).Split ("no answer for /2/scores").Length);
+		Assert.Equal (0, Globals.friends[0].highScore);
 		Assert.Empty (FB.posts);
+		Host.Run ("tap Social");
+		Host.Run ("tap Facebook");
+		WaitUntil (() => Globals.friends.Count == 2);
+		Wait (0.02f);
 		FB.LoadGraph ("{\"/2/scores\": {\"data\": [{\"score\": 3}]}}");
 		Wait (0.1f);
-		Assert.Equal (3, friend.highScore);
-		Assert.Contains (friend, Globals.friendScores[3]);
+		Assert.Equal (3, Globals.friends[1].highScore);
+		Assert.Contains (Globals.friends[1], Globals.friendScores[3]);
 	}
 
 	static string Output (Action action)
