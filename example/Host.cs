@@ -81,15 +81,21 @@ public static class Host
 			+ " | price " + MenuAndGameStateManager.buyAmountText.text + " | buy price " + MenuAndGameStateManager.coinBuyText.text
 			+ " | hat " + MenuAndGameStateManager.hatText.text + " | outfit " + MenuAndGameStateManager.outfitText.text
 			+ "\nwords: " + string.Join (" ", words) + "\nshown: " + string.Join (" ", shown)
-			+ "\nplayer " + Globals.player.playerState + " | enemies left: " + Enemies (-1) + " | right: " + Enemies (1);
+			+ "\nplayer " + Globals.player.playerState + " | enemies left: " + Distances (-1) + " | right: " + Distances (1);
+	}
+
+	// The live enemies: not the player, not a body.
+	public static CharacterController[] Enemies ()
+	{
+		return UnityEngine.Object.FindObjectsOfType<CharacterController> ().Where (c => !c.isPlayer && c.tag != "Dead").ToArray ();
 	}
 
 	// How far off each live enemy stands on one side of the player, nearest first.
-	static string Enemies (int side)
+	static string Distances (int side)
 	{
 		float x = Globals.player.transform.position.x;
-		return string.Join (" ", UnityEngine.Object.FindObjectsOfType<CharacterController> ()
-			.Where (c => !c.isPlayer && c.tag != "Dead" && Math.Sign (c.transform.position.x - x) == side)
+		return string.Join (" ", Enemies ()
+			.Where (c => Math.Sign (c.transform.position.x - x) == side)
 			.Select (c => Math.Abs (c.transform.position.x - x)).OrderBy (d => d).Select (d => d.ToString ("0.0", CultureInfo.InvariantCulture)));
 	}
 }

@@ -44,7 +44,7 @@ public class JobTests : Play
 		Assert.True (Globals.player.isStarted);
 		Assert.True (MenuAndGameStateManager.leftGen.activeSelf && MenuAndGameStateManager.rightGen.activeSelf);
 		Assert.True (Camera.main.orthographicSize > 20);
-		CharacterController[] enemies = Enemies ();
+		CharacterController[] enemies = Host.Enemies ();
 		Assert.Contains (enemies, e => e.transform.position.x < -40 && e.rigidbody2D.velocity.x == 30);
 		Assert.Contains (enemies, e => e.transform.position.x > 40 && e.rigidbody2D.velocity.x == -30);
 	}
@@ -64,7 +64,7 @@ public class JobTests : Play
 		string wave = GameObject.Find ("MasterGenerator").GetComponent<MasterGenerator> ().waveString;
 		float farthest = 100 + wave.Split ('-', ',').Sum (gap => float.Parse (gap, CultureInfo.InvariantCulture)) * 12.5f;
 		Assert.Contains (".", wave);
-		Assert.All (Enemies (), e => Assert.True (Math.Abs (Offset (e)) < farthest));
+		Assert.All (Host.Enemies (), e => Assert.True (Math.Abs (Offset (e)) < farthest));
 	}
 
 	[Fact]
@@ -123,7 +123,7 @@ public class JobTests : Play
 		Wait (1);
 		Assert.Equal (-1, MenuAndGameStateManager.state);
 		Assert.Equal ("standing", Globals.player.playerState);
-		Assert.NotEmpty (Enemies ());
+		Assert.NotEmpty (Host.Enemies ());
 	}
 
 	[Fact]

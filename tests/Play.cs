@@ -31,11 +31,6 @@ public abstract class Play
 		}
 	}
 
-	protected static CharacterController[] Enemies ()
-	{
-		return UnityEngine.Object.FindObjectsOfType<CharacterController> ().Where (c => !c.isPlayer && c.tag != "Dead").ToArray ();
-	}
-
 	protected static float Offset (CharacterController enemy)
 	{
 		return enemy.transform.position.x - Globals.player.transform.position.x;
@@ -43,7 +38,7 @@ public abstract class Play
 
 	protected static CharacterController Closest ()
 	{
-		return Enemies ().OrderBy (e => Math.Abs (Offset (e))).FirstOrDefault ();
+		return Host.Enemies ().OrderBy (e => Math.Abs (Offset (e))).FirstOrDefault ();
 	}
 
 	// The closest enemy is in reach and the player free to strike.
