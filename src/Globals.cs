@@ -118,7 +118,8 @@ public class Globals : MonoBehaviour {
 
 	
 	/// <summary>
-	/// Static and not called here; it must run before weapons, hats, outfits or hitSounds are read.
+	/// Called from MenuAndGameStateManager.Start; it must run before weapons, hats, outfits or hitSounds
+	/// are read.
 	/// </summary>
 	public static void Initialize() {
 
@@ -202,7 +203,7 @@ public class Globals : MonoBehaviour {
 		comboIndicators [2] = Resources.Load<GameObject> ("Prefabs/up");
 
 		// Starts at 1 because id 0 is free and already counted; purchaseInfo must have been built
-		// in Start first, and slots 1 and 2 are never created in the shown code.
+		// in Start first, and slots 1 and 2 are never created.
 		for (int i=1; i<weapons.Count; i++)
 			if(PlayerPrefs.GetInt("weaponPurchaseInfo"+i)==1) {
 				purchaseInfo[0].Add(i);

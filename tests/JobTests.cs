@@ -8,7 +8,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// One test for each job of shared/JOBS.md, through the start's scene and commands.
+/// One test for each job of the game, through the start's scene and commands.
 /// </summary>
 public class JobTests : Play
 {
