@@ -221,9 +221,9 @@ public class CharacterController : MonoBehaviour {
 
             if (actionQueue.Count > 0)
             {
-                Action temp = (Action)actionQueue[0];
-                verticalHitSide = ((Action)actionQueue[0]).verticalSide;
-                if (((Action)actionQueue[0]).horizontalSide == -1)
+                Action action = (Action)actionQueue[0];
+                verticalHitSide = action.verticalSide;
+                if (action.horizontalSide == -1)
                 {
                     leftAction();
                 }
@@ -308,7 +308,7 @@ public class CharacterController : MonoBehaviour {
         if (isPlayer && coll.name == "stopper")
         {
             // Puts the stopper 20 units ahead in the facing direction, ready for the next lunge.
-            stopper.transform.position = new Vector3(transform.position.x, stopper.transform.position.y) + (float)side * new Vector3(20, 0);
+            stopper.transform.position = new Vector3(transform.position.x, stopper.transform.position.y) + side * new Vector3(20, 0);
 
             rigidbody2D.velocity = Vector2.zero;
             rangeCollider.gameObject.SetActive(false);
@@ -395,7 +395,7 @@ public class CharacterController : MonoBehaviour {
             duration3 = Time.time + .4f;
             anim.Play(Globals.getHitString(this));
             rangeCollider.gameObject.SetActive(true);
-            stopper.transform.position = new Vector3(transform.position.x, stopper.transform.position.y) + (float)side * new Vector3(20, 0);
+            stopper.transform.position = new Vector3(transform.position.x, stopper.transform.position.y) + side * new Vector3(20, 0);
             // Resets the front NPC on the facing side to walking at normal speed, undoing any
             // slowdown from coroutines it was running.
             if (side == -1 && leftGenerator.frontNpc != null && leftGenerator.frontNpc.tag != "Dead")

@@ -70,10 +70,10 @@ public class NpcGenerator : MonoBehaviour
 			CharacterController npcSc = npc.GetComponent<CharacterController> ();
 
 			// Int overloads exclude the upper bound: 1 to 4 combo entries, each -1, 0 or 1.
-			int comboCount = (int)Random.Range (1, 5);
+			int comboCount = Random.Range (1, 5);
 			npcSc.comboList = new List<int> ();
 			for (int i = 0; i < comboCount; i++) {
-				npcSc.comboList.Add ((int)Random.Range (-1, 2));
+				npcSc.comboList.Add (Random.Range (-1, 2));
 			}
 
 			Animator anim = npc.transform.FindChild ("Rig").GetComponent<Animator> ();
@@ -121,10 +121,10 @@ public class NpcGenerator : MonoBehaviour
 			GameObject npc = (GameObject)Instantiate (prefab);
 			CharacterController npcSc = npc.GetComponent<CharacterController> ();
 
-			int comboCount = (int)Random.Range (1, 5);
+			int comboCount = Random.Range (1, 5);
 			npcSc.comboList = new List<int> ();
 			for (int i = 0; i < comboCount; i++) {
-				npcSc.comboList.Add ((int)Random.Range (-1, 2));
+				npcSc.comboList.Add (Random.Range (-1, 2));
 			}
 
 			Animator anim = npc.transform.FindChild ("Rig").GetComponent<Animator> ();
