@@ -320,9 +320,9 @@ public class CharacterController : MonoBehaviour {
                 duration = Time.time + .4f;
                 StartCoroutine("Flash");
 
-                TextMesh round = ((GameObject)Instantiate(Resources.Load<GameObject>("Prefabs/hitText"))).GetComponent<TextMesh>();
-                round.color = new Color(0, 0, 0);
-                round.text = "MISSED";
+                TextMesh missedText = ((GameObject)Instantiate(Resources.Load<GameObject>("Prefabs/hitText"))).GetComponent<TextMesh>();
+                missedText.color = new Color(0, 0, 0);
+                missedText.text = "MISSED";
             }
 
         }
@@ -400,17 +400,17 @@ public class CharacterController : MonoBehaviour {
             // slowdown from coroutines it was running.
             if (side == -1 && leftGenerator.frontNpc != null && leftGenerator.frontNpc.tag != "Dead")
             {
-                CharacterController temp = leftGenerator.frontNpc.GetComponent<CharacterController>();
-                temp.StopAllCoroutines();
-                temp.state = 0;
-                temp.npcAnimationSpeed = 1;
+                CharacterController front = leftGenerator.frontNpc.GetComponent<CharacterController>();
+                front.StopAllCoroutines();
+                front.state = 0;
+                front.npcAnimationSpeed = 1;
             }
             if (side == 1 && rightGenerator.frontNpc != null && rightGenerator.frontNpc.tag != "Dead")
             {
-                CharacterController temp = rightGenerator.frontNpc.GetComponent<CharacterController>();
-                temp.StopAllCoroutines();
-                temp.state = 0;
-                temp.npcAnimationSpeed = 1;
+                CharacterController front = rightGenerator.frontNpc.GetComponent<CharacterController>();
+                front.StopAllCoroutines();
+                front.state = 0;
+                front.npcAnimationSpeed = 1;
             }
             Globals.slowFactor1 = 1;
             npcAnimationSpeed = 1;

@@ -84,22 +84,22 @@ public class FacebookController : MonoBehaviour
         Dictionary<string, object> data = Facebook.MiniJSON.Json.Deserialize(result.Text) as Dictionary<string, object>;
 
         string name = (string)data["first_name"];
-        object outs;
+        object friends;
         List<object> friendsData = new List<object>();
-        if (data.TryGetValue("friends", out outs))
+        if (data.TryGetValue("friends", out friends))
         {
-            friendsData = (List<object>)((Dictionary<string, object>)outs)["data"];
+            friendsData = (List<object>)((Dictionary<string, object>)friends)["data"];
             // Only the first listed friend is added and asked for a score and picture.
             if (friendsData.Count > 0)
             {
                 Dictionary<string, object> firstFriend = (Dictionary<string, object>)(friendsData[0]);
 
-                Friend temp = new Friend();
-                temp.id = (string)firstFriend["id"];
-                temp.name = (string)firstFriend["first_name"];
-                Globals.friends.Add(temp);
-                temp.getScore();
-                StartCoroutine("UserImage", temp);
+                Friend friend = new Friend();
+                friend.id = (string)firstFriend["id"];
+                friend.name = (string)firstFriend["first_name"];
+                Globals.friends.Add(friend);
+                friend.getScore();
+                StartCoroutine("UserImage", friend);
             }
         }
         // Groups friends by high score so a kill can look up a friend by the score being reached.
@@ -136,17 +136,17 @@ public class FacebookController : MonoBehaviour
 
         }
     }
-    IEnumerator UserImage(object temp)
+    IEnumerator UserImage(object friend)
     {
-        Friend f = (Friend)temp;
-        WWW url = new WWW("https://graph.facebook.com/" + f.id + "/picture?type=large");
+        Friend f = (Friend)friend;
+        WWW download = new WWW("https://graph.facebook.com/" + f.id + "/picture?type=large");
         // The texture is replaced in size and format by the downloaded image.
-        Texture2D textFb2 = new Texture2D(128, 128, TextureFormat.DXT1, false);
+        Texture2D picture = new Texture2D(128, 128, TextureFormat.DXT1, false);
         // Waits for the download before filling the texture.
-        yield return url;
-        url.LoadImageIntoTexture(textFb2);
+        yield return download;
+        download.LoadImageIntoTexture(picture);
 
-        f.profileTexture = textFb2;
+        f.profileTexture = picture;
 
     }
     public static void sendScore(int score)

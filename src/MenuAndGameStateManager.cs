@@ -151,8 +151,8 @@ public class MenuAndGameStateManager : MonoBehaviour
 
 		// Puts the coin icon 40 pixels in from the right and bottom edges of a 752-pixel-wide
 		// screen, scaled to the real width. At 1504 wide the inset becomes 80 pixels.
-		Vector2 temp = GameObject.Find ("UI Camera").GetComponent<Camera> ().ScreenToWorldPoint (new Vector2 (Screen.width - 40 * (Screen.width / 752f), 40 * (Screen.width / 752f)));
-		leftBottomCoin.transform.position = new Vector3 (temp.x, temp.y, leftBottomCoin.transform.position.z);
+		Vector2 corner = GameObject.Find ("UI Camera").GetComponent<Camera> ().ScreenToWorldPoint (new Vector2 (Screen.width - 40 * (Screen.width / 752f), 40 * (Screen.width / 752f)));
+		leftBottomCoin.transform.position = new Vector3 (corner.x, corner.y, leftBottomCoin.transform.position.z);
 		fbInit ();
 	}
 
@@ -197,13 +197,13 @@ public class MenuAndGameStateManager : MonoBehaviour
 					if (Input.GetKeyDown (KeyCode.LeftArrow)) {
 						// Left arrow queues Action(1, 1) and right arrow Action(-1, -1), the same
 						// pairs as doJob types 6 and 7.
-						CharacterController.Action act1 = new CharacterController.Action (1, 1);
-						Globals.player.actionQueue.Add (act1);
+						CharacterController.Action action = new CharacterController.Action (1, 1);
+						Globals.player.actionQueue.Add (action);
 					}
 
 					if (Input.GetKeyDown (KeyCode.RightArrow)) {
-						CharacterController.Action act1 = new CharacterController.Action (-1, -1);
-						Globals.player.actionQueue.Add (act1);
+						CharacterController.Action action = new CharacterController.Action (-1, -1);
+						Globals.player.actionQueue.Add (action);
 					}
 				}
 			}
@@ -223,15 +223,15 @@ public class MenuAndGameStateManager : MonoBehaviour
 					if (type == 6) {
 						if (Globals.inputEnabled) {
 							if (Globals.player.playerState == "standing" || Globals.player.playerState == "recoveringAfterHit") {
-								CharacterController.Action act1 = new CharacterController.Action (1, 1);
-								Globals.player.actionQueue.Add (act1);
+								CharacterController.Action action = new CharacterController.Action (1, 1);
+								Globals.player.actionQueue.Add (action);
 							}
 						}
 					} else if(type == 7) {
 						if (Globals.inputEnabled) {
 							if (Globals.player.playerState == "standing" || Globals.player.playerState == "recoveringAfterHit") {
-								CharacterController.Action act1 = new CharacterController.Action (-1, -1);
-								Globals.player.actionQueue.Add (act1);
+								CharacterController.Action action = new CharacterController.Action (-1, -1);
+								Globals.player.actionQueue.Add (action);
 							}
 						}
 					}
@@ -334,28 +334,27 @@ public class MenuAndGameStateManager : MonoBehaviour
 			Globals.difficulty = 6f;
 		}
 
-		GameObject temp = (GameObject)Instantiate (Resources.Load<GameObject> ("Prefabs/hitText"));
-		TextMesh temp2 = temp.GetComponent<TextMesh> ();
+		TextMesh hitText = ((GameObject)Instantiate (Resources.Load<GameObject> ("Prefabs/hitText"))).GetComponent<TextMesh> ();
 		// The int overload excludes the upper bound, so rand is 0 to 5 and exactly one word is
 		// set.
 		int rand = UnityEngine.Random.Range (0, 6);
 		if (rand == 0) {
-			temp2.text = "Craang!"; 
+			hitText.text = "Craang!"; 
 		}
 		if (rand == 1) {
-			temp2.text = "BONK!"; 
+			hitText.text = "BONK!"; 
 		}
 		if (rand == 2) {
-			temp2.text = "POW!"; 
+			hitText.text = "POW!"; 
 		}
 		if (rand == 3) {
-			temp2.text = "BLAM!"; 
+			hitText.text = "BLAM!"; 
 		}
 		if (rand == 4) {
-			temp2.text = "BANG!"; 
+			hitText.text = "BANG!"; 
 		}
 		if (rand == 5) {
-			temp2.text = "KAPOW!"; 
+			hitText.text = "KAPOW!"; 
 		}
 		scoreEffect.Stop ();
 		// Redraws until the colour differs from the previous hit's, so two hits in a row never

@@ -59,8 +59,7 @@ public class NpcGenerator : MonoBehaviour
 		}
 
 		// The maximum delay shrinks with difficulty: 3.5 s at 3, 2 s at 6.
-		float temp = Random.Range (0f, 4f - (Globals.difficulty / 2f - 1f));
-		float waitTime = Time.time + temp;
+		float waitTime = Time.time + Random.Range (0f, 4f - (Globals.difficulty / 2f - 1f));
 		while (waitTime > Time.time) {
 			yield return false;
 		}
@@ -111,8 +110,7 @@ public class NpcGenerator : MonoBehaviour
 			maxCount = 15;
 		}
 
-		float temp = Random.Range (0f, 4f - (Globals.difficulty / 2f - 1f));
-		float waitTime = Time.time + temp;
+		float waitTime = Time.time + Random.Range (0f, 4f - (Globals.difficulty / 2f - 1f));
 		while (waitTime > Time.time) {
 			yield return false;
 		}
