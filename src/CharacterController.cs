@@ -352,7 +352,7 @@ public class CharacterController : MonoBehaviour {
                     {
                         audio.clip = Globals.hitSounds[Random.Range(0, 4)];
                         audio.Play();
-                        audio2.clip = Globals.hitSounds2[Random.Range(0, 9)];
+                        audio2.clip = Globals.hitMarkerSounds[Random.Range(0, 9)];
                         audio2.Play();
                     }
                     else
@@ -482,7 +482,7 @@ public class CharacterController : MonoBehaviour {
             {
                 audio.clip = Globals.hitSounds[Random.Range(0, 4)];
                 audio.Play();
-                audio2.clip = Globals.hitSounds2[Random.Range(0, 9)];
+                audio2.clip = Globals.hitMarkerSounds[Random.Range(0, 9)];
                 audio2.Play();
             }
             player.hitSide = this.side;

@@ -15,7 +15,7 @@ public class Globals : MonoBehaviour {
 	public static bool ending;
 	public static CharacterController lastGuy;
 	public static AudioClip[] hitSounds;
-	public static AudioClip[] hitSounds2;
+	public static AudioClip[] hitMarkerSounds;
 	public static List<Friend> friends;
 	public static Dictionary<int, List<Friend>> friendScores;
 	public static bool musicMuted;
@@ -124,7 +124,7 @@ public class Globals : MonoBehaviour {
 	public static void Initialize() {
 
 		hitSounds = new AudioClip[5];
-		hitSounds2 = new AudioClip[10];
+		hitMarkerSounds = new AudioClip[10];
 		hitSounds [0] = Resources.Load<AudioClip>("Audio/Hit1");
 		hitSounds [1] = Resources.Load<AudioClip>("Audio/Hit2");
 		hitSounds [2] = Resources.Load<AudioClip>("Audio/Hit3");
@@ -134,7 +134,7 @@ public class Globals : MonoBehaviour {
 		for (int i=0; i<10; i++) {
 			// With i from 0 to 9, names run from "Hit_Marker 01" to "Hit_Marker 010", because the
 			// "0" is always prepended.
-			hitSounds2[i] = Resources.Load<AudioClip>("Audio/Hit_Marker 0" + (i+1));
+			hitMarkerSounds[i] = Resources.Load<AudioClip>("Audio/Hit_Marker 0" + (i+1));
 		}
 
 
