@@ -53,14 +53,14 @@ public class FacebookController : MonoBehaviour
         // Asks for the user's name, score and friends' first names in one request.
         FB.API("/me?fields=id,first_name,score,friends.fields(first_name)", HttpMethod.GET, APICallback);
     }
-    private void APICallback2(FBResult result)
+    private void ScoresCallback(FBResult result)
     {
         if (result.Error != null)
         {
             Debug.LogError(result.Error);
             if (retries++ < 3)
             {
-                FB.API("/000000000000000/scores", HttpMethod.GET, APICallback2);
+                FB.API("/000000000000000/scores", HttpMethod.GET, ScoresCallback);
             }
             return;
         }

@@ -31,16 +31,16 @@ public class Friend : MonoBehaviour
     {
 
         Debug.Log("id:" + id);
-        FB.API("/" + id + "/scores", HttpMethod.GET, APICallback2);
+        FB.API("/" + id + "/scores", HttpMethod.GET, ScoresCallback);
     }
-    private void APICallback2(FBResult result)
+    private void ScoresCallback(FBResult result)
     {
         if (result.Error != null)
         {
             Debug.LogError(result.Error);
             if (retries++ < 3)
             {
-                FB.API("/" + id + "/scores", HttpMethod.GET, APICallback2);
+                FB.API("/" + id + "/scores", HttpMethod.GET, ScoresCallback);
             }
             return;
         }
