@@ -412,7 +412,7 @@ public class CharacterController : MonoBehaviour {
                 front.state = 0;
                 front.npcAnimationSpeed = 1;
             }
-            Globals.slowFactor1 = 1;
+            Globals.slowFactor = 1;
             npcAnimationSpeed = 1;
             anim.speed = 5;
             playerState = "running";
@@ -570,11 +570,11 @@ public class CharacterController : MonoBehaviour {
         state = -1;
         anim.Play(gotHitAnimationName);
         double decayTime = 3 + Time.time;
-        // Exits only once the lerp reaches the dark colour, which needs a nonzero slowFactor1.
+        // Exits only once the lerp reaches the dark colour, which needs a nonzero slowFactor.
         while (sr1.color != new Color(7f / 255, 13f / 255, 10f / 255))
         {
             yield return false;
-            sr1.color = Color.Lerp(sr1.color, new Color(7f / 255, 13f / 255, 10f / 255), Time.deltaTime * Globals.slowFactor1 * 15);
+            sr1.color = Color.Lerp(sr1.color, new Color(7f / 255, 13f / 255, 10f / 255), Time.deltaTime * Globals.slowFactor * 15);
             sr2.color = sr1.color;
             sr3.color = sr1.color;
             sr4.color = sr1.color;
@@ -596,7 +596,7 @@ public class CharacterController : MonoBehaviour {
         while (sr1.color.a > .2f)
         {
             yield return false;
-            sr1.color = Color.Lerp(sr1.color, new Color(sr1.color.r, sr1.color.g, sr1.color.b, 0), Time.deltaTime * Globals.slowFactor1 * 5);
+            sr1.color = Color.Lerp(sr1.color, new Color(sr1.color.r, sr1.color.g, sr1.color.b, 0), Time.deltaTime * Globals.slowFactor * 5);
             sr2.color = sr1.color;
             sr3.color = sr1.color;
             sr4.color = sr1.color;

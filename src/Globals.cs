@@ -6,7 +6,7 @@ public class Globals : MonoBehaviour {
 	public static float maxSpeed;
 	public static float difficulty;
 	public static float npcCombatRange;
-	public static float slowFactor1;
+	public static float slowFactor;
 	public static bool hitLock;
 	public static GameObject[] comboIndicators;
 	public static int bestScore;
@@ -194,7 +194,7 @@ public class Globals : MonoBehaviour {
 
 		npcCombatRange = 20;
 		difficulty = 3;
-		slowFactor1 = 1;
+		slowFactor = 1;
 		maxSpeed = 2.75f;
 
 		comboIndicators = new GameObject[3];
